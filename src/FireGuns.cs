@@ -285,13 +285,13 @@ public class FireGuns : MonoBehaviour
                 }
                 filled -= 0.08f;
                 minigunImg.fillAmount = filled;
-                // The wait comes after the shot, so the mg fires as soon as it is pressed, while
-                // the minigun's first ray comes 0.1 s later.
-                yield return new WaitForSeconds(0.3f);
                 if (filled <= 0f)
                 {
                     StopFiring();
                 }
+                // The wait comes after the shot, so the mg fires as soon as it is pressed, while
+                // the minigun's first ray comes 0.1 s later.
+                yield return new WaitForSeconds(0.3f);
                 break;
                 case Gun.tankcannon:
                 aSource.PlayOneShot(turretShot);
@@ -314,11 +314,11 @@ public class FireGuns : MonoBehaviour
                 }
                 filled -= 0.5f;
                 minigunImg.fillAmount = filled;
-                yield return new WaitForSeconds(1f);
                 if (filled <= 0f)
                 {
                     StopFiring();
                 }
+                yield return new WaitForSeconds(1f);
                 break;
             }
         }

@@ -72,13 +72,13 @@ public class HasCar : MonoBehaviour
                 buy.SetActive(false);
                 lockki.SetActive(false);
                 play.interactable = true;
-                // An upgrade button unlocks only when the remaining cash is strictly above its
-                // price. Car 2 checks only the first upgrade.
-                if (PlayerPrefs.GetInt("cash") > up1prize)
+                // An upgrade button unlocks when the remaining cash covers its price. Car 2
+                // checks only the first upgrade.
+                if (PlayerPrefs.GetInt("cash") >= up1prize)
                 {
                     uppi.interactable = true;
                 }
-                if (PlayerPrefs.GetInt("cash") > up2prize)
+                if (PlayerPrefs.GetInt("cash") >= up2prize)
                 {
                     uppi2.interactable = true;
                 }
@@ -93,12 +93,12 @@ public class HasCar : MonoBehaviour
                 buy.SetActive(false);
                 lockki.SetActive(false);
                 play.interactable = true;
-                if (PlayerPrefs.GetInt("cash") > up1prize)
+                if (PlayerPrefs.GetInt("cash") >= up1prize)
                 {
                     uppi.interactable = true;
                 }
             }
-            if (carNmbr == 2 && PlayerPrefs.GetInt("cash") - cost < 0)
+            else if (carNmbr == 2 && PlayerPrefs.GetInt("cash") - cost < 0)
             {
                 AndroidJavaObject jo = new AndroidJavaObject("com.unity3d.player.z");
                 jo.CallStatic("se");

@@ -30,6 +30,7 @@ public class MainMenu : MonoBehaviour
             _self.AddComponent<tter>();
             GLOBE.IS_CREATE = 1;
           }
+        cash.text = PlayerPrefs.GetInt("cash") + string.Empty;
     }
 
     public void BuyStuff()

@@ -26,14 +26,14 @@ public class MapActivate : MonoBehaviour
     }
 
     /// <summary>
-    /// Needs cash strictly above the price, so an exact balance is not enough. With no cash key the
+    /// Needs cash of at least the price, so an exact balance is enough. With no cash key the
     /// no-cash notice shows, and it hides after 2.5 s.
     /// </summary>
     public void BuyMap()
     {
         if(PlayerPrefs.HasKey("cash"))
         {
-            if(PlayerPrefs.GetInt("cash") > prize)
+            if(PlayerPrefs.GetInt("cash") >= prize)
             {
                 GameManager.Instance.GetComponent<MainMenu>().BuyStuff();
                 PlayerPrefs.SetInt("map"+mapNmbr, 1);
