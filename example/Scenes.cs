@@ -169,8 +169,8 @@ public static class Scenes
         l.manager.laneSpeeds = new[] { 70f, 50f, 30f };
         l.ammo = Make<Image>("ammo");
         l.rocketGauge = Make<Image>("rocketGauge");
-        l.rocketBtn = Make<Button>("rocket");
-        l.rocketBtnBig = Make<Button>("rocketBig");
+        l.rocketBtn = Make<Button>("rocketButton");
+        l.rocketBtnBig = Make<Button>("rocketButtonBig");
         GameObject rocketBG = Make("rocketBG", null, false);
         GameObject rocket = Engine.Prefab(Make("rocket"));
         rocket.AddComponent<MoveForward>().speed = 200;
