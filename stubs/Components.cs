@@ -30,12 +30,11 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip) => oneShots.Add(clip);
     }
 
+    /// <summary>Nothing is animated here: the parameters go nowhere.</summary>
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, bool> parameters = new Dictionary<string, bool>();
-        public void SetBool(string name, bool value) => parameters[name] = value;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out bool value) && value;
-        public void SetTrigger(string name) => parameters[name] = true;
+        public void SetBool(string name, bool value) { }
+        public void SetTrigger(string name) { }
     }
 
     /// <summary>Alive from Play for its duration, or until Stop.</summary>

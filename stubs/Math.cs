@@ -15,7 +15,6 @@ namespace UnityEngine
         public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 forward => new Vector3(0, 0, 1);
         public static Vector3 right => new Vector3(1, 0, 0);
-        public static Vector3 up => new Vector3(0, 1, 0);
 
         public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
         public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
@@ -47,7 +46,7 @@ namespace UnityEngine
             q = N.Quaternion.CreateFromYawPitchRoll(e.y * MathF.PI / 180, e.x * MathF.PI / 180, e.z * MathF.PI / 180)
         };
 
-        /// <summary>Turns forward onto the direction, keeping up up.</summary>
+        /// <summary>Turns forward onto the direction, with no roll.</summary>
         public static Quaternion LookRotation(Vector3 forward)
         {
             Vector3 f = forward.normalized;

@@ -170,7 +170,7 @@ namespace UnityEngine
         {
             GameObject clone = new GameObject(name) { layer = layer, active = active };
             clone.transform.localRotation = transform.localRotation;
-            foreach (Component c in components.Skip(1)) clone.Attach((Component)c.MemberwiseCloneOf());
+            foreach (Component c in components.Skip(1)) clone.Attach(c.Copy());
             foreach (Transform child in transform.children)
             {
                 GameObject part = child.gameObject.Clone();
@@ -189,7 +189,7 @@ namespace UnityEngine
         internal bool awoken, started;
 
         internal bool Live => !destroyed && gameObject.activeInHierarchy && (!(this is Behaviour b) || b.enabled);
-        internal object MemberwiseCloneOf() => MemberwiseClone();
+        internal Component Copy() => (Component)MemberwiseClone();
 
         /// <summary>Calls the script's method of that name, public or not, as Unity's messages do.</summary>
         internal void Send(string message, params object[] args) =>
@@ -261,7 +261,6 @@ namespace UnityEngine
 
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
         public void Rotate(Vector3 eulers, Space relativeTo) =>
