@@ -96,9 +96,8 @@ namespace UnityEngine
                 {
                     Collider a = live[i], b = live[j];
                     if (!(a.isTrigger || b.isTrigger) || !a.Overlaps(b)) continue;
-                    var pair = a.GetHashCode() < b.GetHashCode() ? (a, b) : (b, a);
-                    now.Add(pair);
-                    if (touching.Contains(pair)) continue;
+                    now.Add((a, b));
+                    if (touching.Contains((a, b)) || touching.Contains((b, a))) continue;
                     Tell(a, b);
                     Tell(b, a);
                 }

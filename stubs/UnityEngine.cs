@@ -169,7 +169,6 @@ namespace UnityEngine
         internal GameObject Clone()
         {
             GameObject clone = new GameObject(name) { layer = layer, active = active };
-            clone.transform.localRotation = transform.localRotation;
             foreach (Component c in components.Skip(1)) clone.Attach(c.Copy());
             foreach (Transform child in transform.children)
             {

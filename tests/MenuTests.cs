@@ -25,7 +25,7 @@ public class MenuTests : EngineTest
         }
     }
 
-    static bool Open(PressUpgrade up) => up.GetComponent<Button>().interactable;
+    static bool Usable(PressUpgrade up) => up.GetComponent<Button>().interactable;
 
     [Fact]
     public void CarouselWrapsBothWaysWithItsPanelsAndNextKeepsTheShownCar()
@@ -132,14 +132,14 @@ public class MenuTests : EngineTest
         Assert.Equal(0.5f, minigun.filli.fillAmount);
         Assert.Equal("1000", minigun.GetComponentInChildren<Text>().text);
         Assert.Equal(14, PlayerPrefs.GetInt("minigunDamage"));
-        Assert.False(Open(minigun));
-        Assert.True(Open(m.upgrades[1]));
+        Assert.False(Usable(minigun));
+        Assert.True(Usable(m.upgrades[1]));
         m.menu.NextCar();
         Assert.False(cannon.gameObject.activeSelf);
         Assert.True(cannon.max.activeSelf);
         Assert.Equal(50, PlayerPrefs.GetInt("cannonDamage"));
         m.menu.NextCar();
-        Assert.False(Open(turret));
+        Assert.False(Usable(turret));
     }
 
     [Fact]
@@ -153,10 +153,10 @@ public class MenuTests : EngineTest
         Assert.Equal(1, PlayerPrefs.GetInt("minigun"));
         Assert.Equal(14, PlayerPrefs.GetInt("minigunDamage"));
         Assert.Equal("1000", minigun.GetComponentInChildren<Text>().text);
-        Assert.False(Open(minigun));
-        Assert.True(Open(missile));
+        Assert.False(Usable(minigun));
+        Assert.True(Usable(missile));
         missile.Upgraded();
-        Assert.False(Open(missile));
+        Assert.False(Usable(missile));
         Assert.Equal(0.5f, missile.filli.fillAmount);
     }
 
