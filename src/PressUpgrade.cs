@@ -67,9 +67,7 @@ public class PressUpgrade : MonoBehaviour {
 	public void IfCanAfford () {
 		if(PlayerPrefs.HasKey("cash")){
 			//if has money, then enable button, if not, disable button
-			if(PlayerPrefs.GetInt("cash") < moneys[curLevel]){
-				upBtn.interactable = false;
-			}
+			upBtn.interactable = PlayerPrefs.GetInt("cash") >= moneys[curLevel];
 		}else{
 			upBtn.interactable = false;
 		}

@@ -140,6 +140,9 @@ public class MenuTests : EngineTest
         Assert.Equal(50, PlayerPrefs.GetInt("cannonDamage"));
         m.menu.NextCar();
         Assert.False(Usable(turret));
+        PlayerPrefs.SetInt("cash", 1000);
+        m.menu.NextCar();
+        Assert.True(Usable(minigun));
     }
 
     [Fact]

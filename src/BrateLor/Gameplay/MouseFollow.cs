@@ -7,7 +7,7 @@ namespace BrateLor.Gameplay
     public class MouseFollow : MonoBehaviour
     {
 
-        public float speed = Mathf.Infinity;
+        public float speed = float.MaxValue;
 
         void Awake()
         {
@@ -28,7 +28,8 @@ namespace BrateLor.Gameplay
             p.z = -Camera.main.transform.localPosition.z;
 
             // The Lerp factor is deltaTime × speed, and Lerp clamps it to 1. With the default
-            // Infinity the object snaps to the cursor each frame.
+            // float.MaxValue the object snaps to the cursor each frame, and stays put while
+            // deltaTime is zero.
             transform.position = Vector3.Lerp(transform.position, Camera.main.ScreenToWorldPoint(p), Time.deltaTime * speed);
 
         }
