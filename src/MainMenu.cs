@@ -13,7 +13,7 @@ public class MainMenu : MonoBehaviour
     public int setMap;
     public Text cash;
     public Image firstMissileReloImg;
-    private int v;
+    private int reloadLevel;
     public GameObject carRunning;
     public GameObject[] weapUIs;
     public AudioClip buySound;
@@ -70,13 +70,13 @@ public class MainMenu : MonoBehaviour
     {
         if (!PlayerPrefs.HasKey("firstMissileReload"))
         {
-            v = 0;
+            reloadLevel = 0;
         }
         else
         {
-            v = PlayerPrefs.GetInt("firstMissileReload");
+            reloadLevel = PlayerPrefs.GetInt("firstMissileReload");
         }
-        switch (v)
+        switch (reloadLevel)
         {
             case 0:
                 firstMissileReloImg.fillAmount = 0.5f;

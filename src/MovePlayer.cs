@@ -18,7 +18,7 @@ public class MovePlayer : MonoBehaviour {
 	float oldAcc;
 	public AudioClip[] screeches;
 	AudioSource aSource;
-	Vector3 nreTrans;
+	Vector3 steeredPos;
 	float xSpeed;
 	float slideVar = 0;
 	float rotVar = 0;
@@ -107,8 +107,8 @@ public class MovePlayer : MonoBehaviour {
 			xSpeed += Mathf.Clamp(Input.acceleration.x * 6f, -0.6f, 0.6f);
 			// The drift speed is capped per car: 5.5, 4 or 3.
 			xSpeed = Mathf.Clamp(xSpeed, -slideVar, slideVar);
-			nreTrans = _transform.position + _transform.right * Mathf.Clamp(Input.acceleration.x, -0.35f, 0.35f) * rotateSpeed * rotVar * Time.deltaTime;
-			moveVec.x = nreTrans.x + xSpeed * Time.deltaTime;
+			steeredPos = _transform.position + _transform.right * Mathf.Clamp(Input.acceleration.x, -0.35f, 0.35f) * rotateSpeed * rotVar * Time.deltaTime;
+			moveVec.x = steeredPos.x + xSpeed * Time.deltaTime;
 			// A step that would leave the lane is dropped and x keeps its current value. It is not
 			// clamped to the barrier.
 			if(moveVec.x < leftBarrier || moveVec.x > rightBarrier){
