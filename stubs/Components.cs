@@ -92,9 +92,3 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(int sceneBuildIndex) => Engine.nextScene = sceneBuildIndex;
     }
 }
-
-namespace UnityEngine.SocialPlatforms
-{
-    /// <summary>The game names this namespace and uses none of it.</summary>
-    public interface ISocialPlatform { }
-}
